@@ -227,8 +227,8 @@ public class Upgrades : MonoBehaviour
         {
             CurrencyOfferSerialize cost = item.GetItem().GetOffer();
             CurrencyCost priceByOffer = ShopUtilities.GetPriceByCurrencyOffer(cost);
-            // When the balance is short: HARD sends the player to the currency screen, SOFT tries
-            // a conversion first, and any other type does nothing.
+            // When the balance is short: HARD sends the player to the currency screen, SOFT offers
+            // a conversion first and takes the price once it is accepted, and any other type does nothing.
             if (!ShopUtilities.CanBuyOffer(cost))
             {
                 switch (priceByOffer.Type)
@@ -259,6 +259,8 @@ public class Upgrades : MonoBehaviour
                                 MainMenuUiMessageBox.Instance.ShowExchangeBox(ScriptLocalization.Get("Warning"), ScriptLocalization.Get("ConvertItemRequest").Replace("{0}", "<b>" + costToShow + "</b>"), valueToConvert, conversion.ToCurrency, delegate
                                 {
                                     CurrencyBehaviour.Instance.MakeConverstion(conversion, valueToConvert);
+                                    // The converted SOFT now covers the price: it is withdrawn as on the direct path.
+                                    ShopUtilities.WithdrawMoneyAsOffer(priceByOffer);
                                     // This local shadows the field: this.currentItem is the item
                                     // being upgraded, the local is the chosen upgrade.
                                     ICustomizationItems currentItem = item.GetItem();

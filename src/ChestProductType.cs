@@ -1,0 +1,11 @@
+public enum ChestProductType
+{
+    Gold,
+    Money,
+    Platinum,
+    Tank,
+    Turret,
+    Color,
+    PremiumAccount,
+    Items
+}

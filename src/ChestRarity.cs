@@ -1,0 +1,5 @@
+public enum ChestRarity
+{
+    Common,
+    Epic
+}

@@ -1,0 +1,6 @@
+public enum ChestSellType
+{
+    Dialy,
+    Ads,
+    Bonus
+}

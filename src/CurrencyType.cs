@@ -1,0 +1,8 @@
+public enum CurrencyType
+{
+    HARD,
+    SOFT,
+    SKILLPOINTS,
+    PLATINUM,
+    FREE
+}

@@ -1,0 +1,5 @@
+public enum ItemCostType
+{
+    EarnedMoney,
+    RealMoney
+}

@@ -1,0 +1,10 @@
+public enum RewardType
+{
+    Hard,
+    Soft,
+    Platinum,
+    Tank,
+    Turret,
+    Color,
+    Consumable
+}

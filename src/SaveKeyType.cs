@@ -1,0 +1,10 @@
+public enum SaveKeyType
+{
+    NoKey,
+    String,
+    Int,
+    Float,
+    Long,
+    Bool,
+    DateTime
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using Tanks.Utilities;
+
+namespace Tanks.Audio
+{
+    /// <summary>
+    /// Plays the menus' sound effects; created from Resources/UIAudioManager.
+    /// </summary>
+    public class UIAudioManager : PersistentSingleton<UIAudioManager>
+    {
+        [SerializeField]
+        private AudioSource mAudioSource;
+
+        public void PlayButtonEffect(AudioClip clip, float volume = 1f)
+        {
+            mAudioSource.PlayOneShot(clip, volume);
+        }
+    }
+}

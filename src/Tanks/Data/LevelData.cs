@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Tanks.Data
+{
+    public class LevelData
+    {
+        public List<bool> objectivesAchieved = new List<bool>();
+    }
+}

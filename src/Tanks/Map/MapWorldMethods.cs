@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Tanks.Map
+{
+    public enum MapWorld
+    {
+        Desert
+    }
+
+    public static class MapWorldMethods
+    {
+        private static readonly Color[] sWorldColors = { new Color(1, 0.8f, 0.4f, 1) };
+
+        public static Color GetWorldColor(MapWorld world)
+        {
+            return sWorldColors[(int)world];
+        }
+    }
+}
