@@ -82,7 +82,9 @@ public class EngineTests : World
         GameObject hit = new GameObject("Hit");
         hit.SetActive(false);
         hit.transform.position = new Vector3(3, 6, 4);
-        Set(hit.AddComponent<ExplosionDecal>(), "RayMask", (LayerMask)(1 << 8));
+        LayerMask mask = new LayerMask();
+        mask.value = 1 << 8;
+        Set(hit.AddComponent<ExplosionDecal>(), "RayMask", mask);
         hit.SetActive(true);
         GameObject miss = new GameObject("Miss");
         miss.AddComponent<ExplosionDecal>();

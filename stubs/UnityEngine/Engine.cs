@@ -119,7 +119,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -138,11 +137,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("WARNING: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("ERROR: " + message);
@@ -157,7 +151,7 @@ namespace UnityEngine
             get { return false; }
         }
 
-        // The bundle identifier of the player settings; none is set for this build.
+        // The bundle identifier of the player settings: Unity's default form, as this build sets none.
         public static string identifier
         {
             get { return "com.DefaultCompany.Tanks"; }

@@ -46,7 +46,7 @@ namespace UnityEngine
             get { return mActiveSelf; }
         }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get { return mActiveSelf && (mTransform.mParent == null || mTransform.mParent.gameObject.activeInHierarchy); }
         }

@@ -50,11 +50,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0, 0, 0); }
-        }
-
         public static Vector3 up
         {
             get { return new Vector3(0, 1, 0); }
@@ -78,11 +73,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
         }
     }
 
@@ -180,11 +170,6 @@ namespace UnityEngine
         {
             return new Color(c.r / d, c.g / d, c.b / d, c.a / d);
         }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-        }
     }
 
     public static class Mathf
@@ -195,11 +180,6 @@ namespace UnityEngine
         }
 
         public static int Clamp(int value, int min, int max)
-        {
-            return value < min ? min : (value > max ? max : value);
-        }
-
-        public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : (value > max ? max : value);
         }

@@ -80,10 +80,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
     }
 }

@@ -12,13 +12,6 @@ namespace UnityEngine
         {
             return mask.value;
         }
-
-        public static implicit operator LayerMask(int value)
-        {
-            LayerMask mask = new LayerMask();
-            mask.value = value;
-            return mask;
-        }
     }
 
     public struct RaycastHit

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         // What the animator was told, in order: "SetTrigger Appear", "SetBool Selected True", "Play 0 0 0.5".
         public readonly List<string> told = new List<string>();
-        readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name)
         {
@@ -22,14 +21,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            mBools[name] = value;
             told.Add("SetBool " + name + " " + value);
-        }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return mBools.TryGetValue(name, out value) && value;
         }
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
