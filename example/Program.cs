@@ -48,7 +48,7 @@ public static class Program
         }
         Say(chest.GetName() + " spin button interactable: " + Find<Button>(chestsPage, "mSpinButton").interactable + " (time left " + chest.GetRemainedTime().ToString(@"hh\:mm\:ss") + ")");
 
-        Say("Pressing Escape on the message box");
+        Say("Pressing Escape: the APK check reads it");
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame(FRAME);
         Say("Quit: " + Engine.HasQuit + ", save: " + Path.Combine(Application.persistentDataPath, "rtti_routines.dat"));

@@ -16,6 +16,11 @@ public class ChestBonusSlider : MonoBehaviour
     [SerializeField]
     private Vector3 mAncor2;
 
+    private void OnEnable()
+    {
+        OnBonusAdded();
+    }
+
     public void OnBonusAdded()
     {
         int bonus = ChestBonus.Bonus();

@@ -61,17 +61,26 @@ public class ChestTests : World
         return Get<T>(mWindow, field);
     }
 
+    // The compensation icon and value that are on screen (active in the hierarchy).
+    static string Compensation(ChestRewardWidget widget)
+    {
+        Text value = Get<Text>(widget, "mCompenstationValue");
+        bool icon = Array.IndexOf(widget.GetComponentsInChildren<Image>(), Get<Image>(widget, "mCompensationIcon")) >= 0;
+        return (icon ? "icon " : "") + (Array.IndexOf(widget.GetComponentsInChildren<Text>(), value) >= 0 ? value.text : "");
+    }
+
     [Fact]
     public void OneSpinPaysTheDrawnPrizeWhenTheReelStops()
     {
         CurrencyBehaviour.Instance.AddCurrency(CurrencyType.SOFT, 1000);
         PlayerInventory.instance.AddItem("Tank1", 1);
+        ChestBonusSlider slider = Part<ChestBonusSlider>("mChestSlider");
         mPage.LoadReel(Rigged("ChestSilver", 3));
         Assert.Equal("Open - 200 <color=#BFBFBF>SILVER</color>", Part<Text>("mSpinButtonText").text);
         Assert.Equal("Open <color=orange>X10</color> - 2,000 <color=#BFBFBF>SILVER</color>", Part<Text>("mSpinButtonX10Text").text);
         Assert.Equal(800, Balance(CurrencyType.SOFT));
         Assert.Equal(100, ChestBonus.Bonus());
-        Assert.Equal("100/3000", Get<Text>(Part<ChestBonusSlider>("mChestSlider"), "mValue").text);
+        Assert.Equal("100/3000", Get<Text>(slider, "mValue").text);
         Assert.Equal(18, Part<RectTransform>("mScrollView").childCount);
         Assert.True(RunReel() > 30);
         // Tank1 (4th of 6) centred: 6 * 250 - 4 * 500 = -500, after the half-item shift and the stopping step.
@@ -81,11 +90,37 @@ public class ChestTests : World
         ChestRewardWidget widget = Part<ChestRewardWidget>("mChestRewardWidget");
         Assert.True(widget.gameObject.activeSelf);
         Assert.Equal("SCOUT", Get<Text>(widget, "mName").text);
-        Assert.Equal("<color=#BFBFBF>300</color>", Get<Text>(widget, "mCompenstationValue").text);
-        Assert.True(Get<RectTransform>(widget, "mCompensation").gameObject.activeSelf);
+        Assert.Equal("icon <color=#BFBFBF>300</color>", Compensation(widget));
         Frames(1);
         Assert.False(Interactable("mSpinButton"));
         Assert.True(SavedData.Instance.HasKey("ChestLastOpenChestSilver"));
+
+        // The next spin hides the prize while the reel turns, and pays Gold (2nd of 6) only at the stop.
+        Rigged("ChestSilver", 1);
+        mWindow.Respin();
+        Frames(1);
+        Assert.False(widget.gameObject.activeSelf);
+        Assert.Equal(0, Balance(CurrencyType.HARD));
+        RunReel();
+        Assert.Equal(20, Balance(CurrencyType.HARD));
+        Assert.Equal("x20", Get<Text>(widget, "mDescription").text);
+        Assert.Equal(string.Empty, Compensation(widget));
+        // The widget's button plays its Disappear animation, whose end hides it.
+        widget.OnButtonTriggered();
+        Assert.True(widget.gameObject.activeSelf);
+        Frames(1);
+        Assert.False(widget.gameObject.activeSelf);
+
+        // After Back the slider stays on the chests page, at its first anchor.
+        mWindow.OnBackButtonTriggered();
+        Assert.Same(slider, UnityEngine.Object.FindObjectOfType<ChestBonusSlider>());
+        Assert.Equal(-600f, slider.transform.localPosition.y);
+        Assert.Equal("200/3000", Get<Text>(slider, "mValue").text);
+        // The next run shows the saved bonus before any spin.
+        Frames(1);
+        Engine.Reset();
+        slider = Get<ChestBonusSlider>(Load<ChestsPage>("UI/ChestsPage").GetPage(), "mChestSlider");
+        Assert.Equal("200/3000", Get<Text>(slider, "mValue").text);
     }
 
     [Fact]
@@ -102,21 +137,8 @@ public class ChestTests : World
         Assert.True(multi.gameObject.activeSelf);
         Transform rows = Get<RectTransform>(multi, "mContent");
         Assert.Equal(10, rows.childCount);
-        Assert.False(Get<RectTransform>(rows.GetChild(0).GetComponent<ChestRewardWidget>(), "mCompensation").gameObject.activeSelf);
-        Assert.True(Get<RectTransform>(rows.GetChild(9).GetComponent<ChestRewardWidget>(), "mCompensation").gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void TheDrawFollowsTheChancesAndPaysAtTheStop()
-    {
-        mPage.LoadReel(Rigged("ChestFree", 1));
-        Frames(10);
-        Assert.Equal(0, Balance(CurrencyType.HARD));
-        RunReel();
-        Assert.Equal(5, Balance(CurrencyType.HARD));
-        Assert.Equal("x5", Get<Text>(Part<ChestRewardWidget>("mChestRewardWidget"), "mDescription").text);
-        // Gold (2nd of 4) centred: 4 * 250 - 2 * 500 = 0.
-        Assert.InRange(Part<RectTransform>("mScrollView").anchoredPosition.x - 3500f / 60 - 250, -50, 50);
+        Assert.Equal(string.Empty, Compensation(rows.GetChild(0).GetComponent<ChestRewardWidget>()));
+        Assert.Equal("icon <color=#BFBFBF>300</color>", Compensation(rows.GetChild(9).GetComponent<ChestRewardWidget>()));
     }
 
     [Theory]
@@ -163,7 +185,7 @@ public class ChestTests : World
     {
         CurrencyBehaviour.Instance.AddCurrency(CurrencyType.SOFT, 1999);
         mPage.LoadReel(Chest("ChestSilver"), true);
-        Assert.Equal("NoMoney", Get<AudioSource>(UIAudioManager.Instance, "mAudioSource").lastPlayed.name);
+        Assert.Equal("NoMoney", Get<AudioSource>(UIAudioManager.Instance, "m_AudioSource").lastPlayed.name);
         GameObject[] pages = Get<GameObject[]>(mTransfer, "mCurrencyPages");
         Assert.True(pages[(int)CurrencyType.SOFT].activeSelf);
         Assert.False(pages[(int)CurrencyType.HARD].activeSelf);

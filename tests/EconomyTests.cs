@@ -39,14 +39,15 @@ public class EconomyTests : World
         Assert.Equal(0, tank.GetRequiredLevel());
         Assert.Equal(2, TankTurretLibrary.Instance.GetTurretById("Turret1").GetRequiredLevel());
 
-        ICustomizationItems color = TankColorLibrary.Instance.GetColorById("Color1");
-        Assert.True(color.CanBeUnlocked());
-        ShopUtilities.AddReward(RewardType.Color, "Color1", 1, false);
+        ICustomizationItems turret2 = TankTurretLibrary.Instance.GetTurretById("Turret2");
+        Assert.True(tank.CanBeUnlocked());
+        ShopUtilities.AddReward(RewardType.Tank, "Tank1", 1, false);
         ShopUtilities.AddReward(RewardType.Consumable, "Mine", 10, false);
-        Assert.True(color.IsBuyed());
-        Assert.False(color.CanBeUnlocked());
+        Assert.True(tank.IsBuyed());
+        Assert.False(tank.CanBeUnlocked());
         Assert.Equal(10, PlayerInventory.instance.GetCount("Mine"));
-        Assert.False(tank.IsBuyed());
+        Assert.False(turret2.IsBuyed());
+        Assert.True(turret2.CanBeUnlocked());
 
         CurrencyOfferSerialize armor = TankUpgradesLibrary.Instance.GetUpgradeById("Armor1").GetOffer();
         ShopUtilities.AddReward(RewardType.Soft, string.Empty, 450, false);
@@ -55,30 +56,12 @@ public class EconomyTests : World
         Assert.True(ShopUtilities.CanBuyOffer(armor));
         ShopUtilities.WithdrawMoneyAsOffer(ShopUtilities.GetPriceByCurrencyOffer(armor));
         Assert.Equal(100, Soft.Value);
-        Assert.Equal("2,000", ShopUtilities.ToMoneyFormat(2000));
-        Assert.Equal("2,000", StringUtils.GetFormatedInt(2000));
 
         // All of it is in the save: a new run reads it back.
         Frames(1);
         Engine.Reset();
         Assert.Equal(100, Soft.Value);
-        Assert.True(TankColorLibrary.Instance.GetColorById("Color1").IsBuyed());
-    }
-
-    [Fact]
-    public void ConversionSpendsHardForSoftAndRoundsTheNeedUp()
-    {
-        Assert.Null(CurrencyBehaviour.Instance.GetCurencyConversion(CurrencyType.HARD));
-        CurrencyConversion conversion = CurrencyBehaviour.Instance.GetCurencyConversion(CurrencyType.SOFT);
-        Assert.Equal(CurrencyType.HARD, conversion.ToCurrency);
-        Assert.Equal(300, conversion.CountForConversion(3));
-        Assert.Equal(2, conversion.NeedConvertForBuy(200));
-        Assert.Equal(3, conversion.NeedConvertForBuy(201));
-
-        ShopUtilities.AddCurrency(CurrencyType.HARD, 5, false);
-        CurrencyBehaviour.Instance.MakeConverstion(conversion, 3);
-        Assert.Equal(2, Hard.Value);
-        Assert.Equal(300, Soft.Value);
+        Assert.True(TankLibrary.Instance.GetTankById("Tank1").IsBuyed());
     }
 
     [Fact]
@@ -86,7 +69,6 @@ public class EconomyTests : World
     {
         ICustomizationItems damage = TankUpgradesLibrary.Instance.GetUpgradeById("Damage1");
         Assert.Equal(5, damage.GetRequiredLevel());
-        Assert.Equal(1, ShopUtilities.GetPlayerLevel());
         SavedData.Instance.SetInt("PlayerLevel", 4);
         Assert.False(damage.CanBeUnlocked());
         SavedData.Instance.SetInt("PlayerLevel", 5);

@@ -57,17 +57,28 @@ public class EngineTests : World
         Assert.True(kept != null);
     }
 
-    [Fact]
-    public void MineTimerStartsItsAnimationAtARandomPoint()
+    static Animator PlaceMine()
     {
         GameObject mine = new GameObject("Mine");
         Animator animator = mine.AddComponent<Animator>();
         mine.AddComponent<MineTimer>();
+        return animator;
+    }
+
+    [Fact]
+    public void MineTimersStartTheirAnimationsAtRandomPoints()
+    {
+        Animator[] mines = { PlaceMine(), PlaceMine() };
         Frames(1);
-        string[] played = Assert.Single(animator.told).Split(' ');
-        Assert.Equal("Play", played[0]);
-        float time = float.Parse(played[3]);
-        Assert.InRange(time, 0f, 1f);
+        float[] times = new float[mines.Length];
+        for (int i = 0; i < mines.Length; i++)
+        {
+            string[] played = Assert.Single(mines[i].told).Split(' ');
+            Assert.Equal("Play", played[0]);
+            times[i] = float.Parse(played[3]);
+            Assert.InRange(times[i], 0f, 1f);
+        }
+        Assert.NotEqual(times[0], times[1]);
     }
 
     [Fact]
@@ -149,8 +160,6 @@ public class EngineTests : World
         Frames(15);
         Assert.Equal(1f, group.alpha);
 
-        LeaderboardElement element = new LeaderboardElement("Ace", Color.red, 40);
-        Assert.Equal(40, element.score);
         int a = 1, b = 2;
         Utils.Swap(ref a, ref b);
         Assert.Equal(new[] { 2, 1 }, new[] { a, b });

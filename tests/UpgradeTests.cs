@@ -97,10 +97,10 @@ public class UpgradeTests : World
     [Fact]
     public void ShortSoftConvertsHardThenPaysOtherwiseCurrencyPage()
     {
-        ShopUtilities.AddCurrency(CurrencyType.SOFT, 300, false);
+        ShopUtilities.AddCurrency(CurrencyType.SOFT, 299, false);
         ShopUtilities.AddCurrency(CurrencyType.HARD, 1, false);
         List<UiUpgradeItem> rows = Open();
-        // 300 SOFT and 1 HARD (100 SOFT) cannot cover 500.
+        // 299 SOFT and 1 HARD (100 SOFT) cannot cover 500.
         mUpgrades.OnTriggerBuy();
         GameObject box = Get<GameObject>(mBox, "mBox");
         Assert.False(box.activeSelf);
@@ -108,19 +108,20 @@ public class UpgradeTests : World
         ShopUtilities.AddCurrency(CurrencyType.HARD, 4, false);
         mUpgrades.OnTriggerBuy();
         Assert.True(box.activeSelf);
-        Assert.Equal("2", Text(mBox, "mExchangeValue"));
-        Assert.Contains("<b>200</b>", Text(mBox, "mText"));
+        // 201 SOFT short takes 3 HARD: the need is rounded up.
+        Assert.Equal("3", Text(mBox, "mExchangeValue"));
+        Assert.Contains("<b>201</b>", Text(mBox, "mText"));
         mBox.OnCancel();
         Assert.False(box.activeSelf);
         Assert.Equal(5, Balance(CurrencyType.HARD));
         mUpgrades.OnTriggerBuy();
         mBox.OnOk();
-        Assert.Equal(3, Balance(CurrencyType.HARD));
-        Assert.Equal(0, Balance(CurrencyType.SOFT));
+        Assert.Equal(2, Balance(CurrencyType.HARD));
+        Assert.Equal(99, Balance(CurrencyType.SOFT));
         Assert.True(Upgrades.IsBought("Tank1", "Armor1"));
         rows[1].OnTrigger();
         mUpgrades.OnTriggerBuy();
-        Assert.Equal(3, Balance(CurrencyType.HARD));
+        Assert.Equal(2, Balance(CurrencyType.HARD));
         Assert.True(mPages[(int)CurrencyType.HARD].activeSelf);
     }
 
@@ -147,6 +148,11 @@ public class UpgradeTests : World
         Assert.Equal(2, scroll.childCount);
         Assert.Equal("120", Text(scroll.GetChild(0).GetComponent<ParametricSlider>(), "mValueText"));
         Assert.Equal("+25%", Text(scroll.GetChild(1).GetComponent<ParametricSlider>(), "mValueText"));
+        // A consumable has no characteristics: its preview opens with no sliders.
+        mBox.ShowItemPreview(TankConsumablesLibrary.Instance.GetConsumableById("Mine"));
+        Frames(1);
+        Assert.Equal("MINE", Text(preview, "mItemName"));
+        Assert.Equal(0, scroll.childCount);
         mBox.OnOk();
         Assert.False(preview.gameObject.activeSelf);
     }

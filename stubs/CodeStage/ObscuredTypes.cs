@@ -83,16 +83,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.mValue;
         }
 
-        public static bool operator ==(ObscuredInt a, ObscuredInt b)
-        {
-            return a.mValue == b.mValue;
-        }
-
-        public static bool operator !=(ObscuredInt a, ObscuredInt b)
-        {
-            return a.mValue != b.mValue;
-        }
-
         public override string ToString()
         {
             return mValue.ToString();
@@ -121,16 +111,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.mValue;
         }
 
-        public static bool operator ==(ObscuredFloat a, ObscuredFloat b)
-        {
-            return a.mValue == b.mValue;
-        }
-
-        public static bool operator !=(ObscuredFloat a, ObscuredFloat b)
-        {
-            return a.mValue != b.mValue;
-        }
-
         public override string ToString()
         {
             return mValue.ToString();
@@ -141,18 +121,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     public struct ObscuredLong
     {
         [SerializeField] private long mValue;
-
-        public static implicit operator ObscuredLong(long value)
-        {
-            ObscuredLong result = new ObscuredLong();
-            result.mValue = value;
-            return result;
-        }
-
-        public static implicit operator long(ObscuredLong value)
-        {
-            return value.mValue;
-        }
 
         public override string ToString()
         {
@@ -180,16 +148,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator bool(ObscuredBool value)
         {
             return value.mValue;
-        }
-
-        public static bool operator ==(ObscuredBool a, ObscuredBool b)
-        {
-            return a.mValue == b.mValue;
-        }
-
-        public static bool operator !=(ObscuredBool a, ObscuredBool b)
-        {
-            return a.mValue != b.mValue;
         }
 
         public override string ToString()

@@ -19,10 +19,6 @@ namespace I2.Loc
                 for (int i = 1; i < lines.Length; i++)
                 {
                     int comma = lines[i].IndexOf(',');
-                    if (comma < 0)
-                    {
-                        continue;
-                    }
                     string value = lines[i].Substring(comma + 1);
                     if (value.StartsWith("\""))
                     {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity player loop: the host's calls (frames, keys, pause, quit, reset), Time, Input, Debug, Application.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -32,17 +31,14 @@ namespace UnityEngine
             sFrameKeys.Clear();
             sFrameKeys.UnionWith(sPressed);
             sPressed.Clear();
+            Scene.RunPosted();
             Scene.RunCoroutines();
             foreach (MonoBehaviour behaviour in Scene.Behaviours())
             {
                 if (!behaviour.mStarted && !behaviour.mDestroyed && behaviour.gameObject.Live)
                 {
                     behaviour.mStarted = true;
-                    IEnumerator routine = Scene.Send(behaviour, "Start") as IEnumerator;
-                    if (routine != null)
-                    {
-                        behaviour.StartCoroutine(routine);
-                    }
+                    Scene.Send(behaviour, "Start");
                 }
             }
             foreach (MonoBehaviour behaviour in Scene.Behaviours())
@@ -88,7 +84,6 @@ namespace UnityEngine
             sTime = 0;
             sDeltaTime = 0;
             sPressed.Clear();
-            sFrameKeys.Clear();
             sSceneToLoad = -1;
             LoadedScene = -1;
             HasQuit = false;

@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject(string name = "New Game Object") : this(name, true, false)
+        public GameObject(string name) : this(name, true, false)
         {
         }
 
@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             foreach (Component component in mComponents)
             {
-                if (component is T && !component.mDestroyed)
+                if (component is T)
                 {
                     return (T)(object)component;
                 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's base object: names, destroyed-equals-null, Instantiate, Destroy, finding objects.
-using System;
 
 namespace UnityEngine
 {
@@ -35,11 +34,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object obj)
-        {
-            return !IsNull(obj);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Instantiate(original, null);
@@ -57,19 +51,14 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject gameObject = target as GameObject;
-            if (target is Component)
-            {
-                gameObject = ((Component)target).gameObject;
-            }
-            gameObject.mKept = true;
+            ((GameObject)target).mKept = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject gameObject in Scene.Objects())
             {
-                if (!gameObject.mDestroyed && gameObject.activeInHierarchy)
+                if (gameObject.activeInHierarchy)
                 {
                     T found = gameObject.GetComponent<T>();
                     if (found != null)

@@ -33,7 +33,7 @@ namespace UnityEngine
             foreach (GameObject gameObject in Scene.Objects())
             {
                 Collider collider = gameObject.GetComponent<Collider>();
-                if (collider == null || !gameObject.Live || (layerMask & (1 << gameObject.layer)) == 0 || direction.y == 0)
+                if (collider == null || !gameObject.Live || (layerMask & (1 << gameObject.layer)) == 0)
                 {
                     continue;
                 }

@@ -9,14 +9,32 @@ namespace UnityEngine
         public int shortNameHash;
     }
 
+    // An animation end event that a view declares on its Animator: the function sent when the state's clip ends.
+    [Serializable]
+    public class AnimationEndEvent
+    {
+        public string state;
+        public string functionName;
+    }
+
     public class Animator : Behaviour
     {
         // What the animator was told, in order: "SetTrigger Appear", "SetBool Selected True", "Play 0 0 0.5".
         public readonly List<string> told = new List<string>();
+        [SerializeField]
+        private AnimationEndEvent[] mEndEvents = new AnimationEndEvent[0];
 
+        // A trigger plays the state of its name; the clips are blank, so a declared end event comes on the next frame.
         public void SetTrigger(string name)
         {
             told.Add("SetTrigger " + name);
+            foreach (AnimationEndEvent endEvent in mEndEvents)
+            {
+                if (endEvent.state == name)
+                {
+                    Scene.Post(this, endEvent.functionName);
+                }
+            }
         }
 
         public void SetBool(string name, bool value)
@@ -89,10 +107,6 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        Texture2D()
-        {
-        }
-
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
         }
@@ -112,14 +126,10 @@ namespace UnityEngine
         {
         }
 
-        // There is no Android runtime here: every static call answers an empty string (default for other types).
+        // There is no Android runtime here: every static call answers an empty string.
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            if (typeof(T) == typeof(string))
-            {
-                return (T)(object)string.Empty;
-            }
-            return default(T);
+            return (T)(object)string.Empty;
         }
 
         public void Dispose()

@@ -24,10 +24,10 @@ namespace UnityEngine
 
         static Object LoadAsset(Type type, string path)
         {
-            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture2D))
+            if (type == typeof(Sprite))
             {
                 // A blank placeholder named after the path.
-                Object placeholder = (Object)Activator.CreateInstance(type, true);
+                Sprite placeholder = new Sprite();
                 placeholder.name = path;
                 return placeholder;
             }

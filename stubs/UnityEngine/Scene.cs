@@ -12,6 +12,7 @@ namespace UnityEngine
         static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> sDestroys = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, MethodInfo> sMethods = new Dictionary<string, MethodInfo>();
+        static readonly List<KeyValuePair<Component, string>> sPosted = new List<KeyValuePair<Component, string>>();
 
         internal static void Add(GameObject gameObject)
         {
@@ -33,7 +34,7 @@ namespace UnityEngine
                 {
                     foreach (Component component in gameObject.mComponents)
                     {
-                        if (component is MonoBehaviour && !component.mDestroyed)
+                        if (component is MonoBehaviour)
                         {
                             list.Add((MonoBehaviour)component);
                         }
@@ -50,7 +51,7 @@ namespace UnityEngine
             MethodInfo method;
             if (!sMethods.TryGetValue(key, out method))
             {
-                for (; method == null && type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
+                for (; method == null && type != typeof(MonoBehaviour); type = type.BaseType)
                 {
                     foreach (MethodInfo candidate in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
@@ -139,6 +140,31 @@ namespace UnityEngine
             });
         }
 
+        // A message to the scripts of the component's object on the next frame (an animation event).
+        internal static void Post(Component component, string message)
+        {
+            sPosted.Add(new KeyValuePair<Component, string>(component, message));
+        }
+
+        // The messages posted before this frame, to the scripts of objects that are still live.
+        internal static void RunPosted()
+        {
+            foreach (KeyValuePair<Component, string> entry in sPosted.ToArray())
+            {
+                sPosted.Remove(entry);
+                if (!entry.Key.mDestroyed && entry.Key.gameObject.Live)
+                {
+                    foreach (Component component in entry.Key.gameObject.mComponents.ToArray())
+                    {
+                        if (component is MonoBehaviour)
+                        {
+                            Send(component, entry.Value);
+                        }
+                    }
+                }
+            }
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine();
@@ -195,7 +221,7 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
-            if ((object)obj == null || obj.mDestroyed)
+            if (obj.mDestroyed)
             {
                 return;
             }
@@ -224,16 +250,8 @@ namespace UnityEngine
                 {
                     Send(component, "OnDisable");
                 }
-                if (component is MonoBehaviour && ((MonoBehaviour)component).mAwoken)
-                {
-                    Send(component, "OnDestroy");
-                }
                 component.mDestroyed = true;
                 component.gameObject.mComponents.Remove(component);
-            }
-            else
-            {
-                obj.mDestroyed = true;
             }
         }
 
@@ -250,6 +268,7 @@ namespace UnityEngine
             sObjects.Clear();
             sCoroutines.Clear();
             sDestroys.Clear();
+            sPosted.Clear();
         }
     }
 }

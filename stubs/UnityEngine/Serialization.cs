@@ -7,12 +7,10 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
@@ -52,7 +50,7 @@ namespace UnityEngine
                 return Serializable(type.GetGenericArguments()[0]);
             }
             return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
-                || (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type));
+                || type.IsDefined(typeof(SerializableAttribute), false);
         }
 
         // A type that converts implicitly from a plain value (the Obscured* holders): method op_Implicit(plain).
@@ -62,11 +60,7 @@ namespace UnityEngine
             {
                 if (method.Name == "op_Implicit" && method.ReturnType == type)
                 {
-                    Type plain = method.GetParameters()[0].ParameterType;
-                    if (plain.IsPrimitive || plain == typeof(string))
-                    {
-                        return method;
-                    }
+                    return method;
                 }
             }
             return null;
@@ -140,7 +134,7 @@ namespace UnityEngine
 
         static object CopyValue(object value, Dictionary<object, object> map)
         {
-            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum || ValueHolder(value.GetType()) != null)
+            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum)
             {
                 return value;
             }
@@ -184,10 +178,6 @@ namespace UnityEngine
             {
                 return ReadComponent(json, type, null, name);
             }
-            if (type == typeof(GameObject))
-            {
-                return ReadGameObject(json, null, name);
-            }
             return (Object)ReadValue(json, type, null);
         }
 
@@ -207,12 +197,13 @@ namespace UnityEngine
             return gameObject;
         }
 
-        // The reserved keys: name, active, components; and the place under the owner.
+        // The reserved keys: name, active, components, and parent (the object to go under instead of the owner,
+        // as a path from the owner: names of children and ".." for a parent, joined by '/'); the place under the owner.
         static void ReadInto(GameObject gameObject, JObject json, GameObject owner)
         {
             if (owner != null)
             {
-                gameObject.transform.Attach(owner.transform);
+                gameObject.transform.Attach(json["parent"] != null ? Find(owner.transform, (string)json["parent"]) : owner.transform);
             }
             if (json["name"] != null)
             {
@@ -228,10 +219,18 @@ namespace UnityEngine
                 foreach (JProperty property in components.Properties())
                 {
                     Type type = FindType(property.Name);
-                    Component component = typeof(Transform).IsAssignableFrom(type) ? gameObject.transform : gameObject.AddComponent(type);
-                    Fill(component, (JObject)property.Value, gameObject);
+                    Fill(gameObject.AddComponent(type), (JObject)property.Value, gameObject);
                 }
             }
+        }
+
+        static Transform Find(Transform from, string path)
+        {
+            foreach (string step in path.Split('/'))
+            {
+                from = step == ".." ? from.parent : from.mChildren.Find(delegate (Transform child) { return child.name == step; });
+            }
+            return from;
         }
 
         static void Fill(object target, JObject json, GameObject owner)
@@ -244,25 +243,17 @@ namespace UnityEngine
                     ((Object)target).name = (string)property.Value;
                     continue;
                 }
-                if (target is Component && (property.Name == "active" || property.Name == "components"))
+                if (target is Component && (property.Name == "active" || property.Name == "components" || property.Name == "parent"))
                 {
                     continue;
                 }
                 FieldInfo field = fields.Find(delegate (FieldInfo f) { return f.Name == property.Name; });
-                if (field == null)
-                {
-                    throw new FormatException("Prefab: " + target.GetType().Name + " has no serialized field " + property.Name);
-                }
                 field.SetValue(target, ReadValue(property.Value, field.FieldType, owner, field.Name));
             }
         }
 
         static object ReadValue(JToken token, Type type, GameObject owner, string name = "")
         {
-            if (token.Type == JTokenType.Null)
-            {
-                return null;
-            }
             if (type == typeof(string) || type.IsPrimitive)
             {
                 return token.ToObject(type);
@@ -331,15 +322,11 @@ namespace UnityEngine
                     }
                     foreach (Type type in types)
                     {
-                        if ((type.Name == name || type.FullName == name) && typeof(Component).IsAssignableFrom(type))
+                        if (type.Name == name && typeof(Component).IsAssignableFrom(type))
                         {
                             found = type;
                         }
                     }
-                }
-                if (found == null)
-                {
-                    throw new FormatException("Prefab: no component type " + name);
                 }
                 sTypes[name] = found;
             }

@@ -40,14 +40,7 @@ namespace UnityEngine
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            Vector3 worldPosition = position;
-            Quaternion worldRotation = rotation;
             Scene.Change(gameObject, delegate { Attach(parent); });
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-            }
         }
 
         internal void Attach(Transform parent)

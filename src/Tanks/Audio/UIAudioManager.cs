@@ -9,11 +9,11 @@ namespace Tanks.Audio
     public class UIAudioManager : PersistentSingleton<UIAudioManager>
     {
         [SerializeField]
-        private AudioSource mAudioSource;
+        private AudioSource m_AudioSource;
 
         public void PlayButtonEffect(AudioClip clip, float volume = 1f)
         {
-            mAudioSource.PlayOneShot(clip, volume);
+            m_AudioSource.PlayOneShot(clip, volume);
         }
     }
 }

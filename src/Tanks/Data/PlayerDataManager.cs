@@ -8,12 +8,12 @@ namespace Tanks.Data
     /// </summary>
     public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
     {
-        private const string sObjectivesKey = "LevelObjectives";
+        private const string s_ObjectivesKey = "LevelObjectives";
 
         public LevelData GetLevelData(string id)
         {
             LevelData data = new LevelData();
-            foreach (string level in SavedData.Instance.GetString(sObjectivesKey).Split(';'))
+            foreach (string level in SavedData.Instance.GetString(s_ObjectivesKey).Split(';'))
             {
                 string[] parts = level.Split(':');
                 if (parts.Length == 2 && parts[0] == id)
@@ -30,7 +30,7 @@ namespace Tanks.Data
         public int GetTotalMedalCount()
         {
             int medals = 0;
-            foreach (string level in SavedData.Instance.GetString(sObjectivesKey).Split(';'))
+            foreach (string level in SavedData.Instance.GetString(s_ObjectivesKey).Split(';'))
             {
                 foreach (char flag in level.Substring(level.IndexOf(':') + 1))
                 {

@@ -9,11 +9,11 @@ namespace Tanks.Map
 
     public static class MapWorldMethods
     {
-        private static readonly Color[] sWorldColors = { new Color(1, 0.8f, 0.4f, 1) };
+        private static readonly Color[] s_WorldColors = { new Color(1, 0.8f, 0.4f, 1) };
 
         public static Color GetWorldColor(MapWorld world)
         {
-            return sWorldColors[(int)world];
+            return s_WorldColors[(int)world];
         }
     }
 }

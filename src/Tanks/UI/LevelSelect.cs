@@ -7,16 +7,16 @@ namespace Tanks.UI
     /// </summary>
     public class LevelSelect : MonoBehaviour
     {
-        private int mCurrentSelectedIndex;
+        private int m_CurrentSelectedIndex;
 
         public int GetCurrentSelectedIndex()
         {
-            return mCurrentSelectedIndex;
+            return m_CurrentSelectedIndex;
         }
 
         public void SelectLevelByIndex(int index)
         {
-            mCurrentSelectedIndex = index;
+            m_CurrentSelectedIndex = index;
         }
     }
 }
