@@ -204,21 +204,22 @@ public class ChestReelWindow : MonoBehaviour
 
     /// <summary>
     /// Weighted pick: the chances are summed in list order until the sum passes a uniform draw in
-    /// [0,1]. The index is 1-based. If the chances sum to no more than the draw, no product matches
-    /// and the previous mCurrentWinPrize is returned.
+    /// [0,1]. The index is 1-based. If the chances sum to no more than the draw, the last product
+    /// is picked.
     /// </summary>
     private ChestProductPlacement SpoilItem()
     {
         float randomIndex = UnityEngine.Random.Range(0.0f, 1.0f);
         float currentCount = 0;
         int index = 0;
-        foreach (ChestProductPlacement placement in mCurrentChestReference.GetProducts())
+        List<ChestProductPlacement> products = mCurrentChestReference.GetProducts();
+        foreach (ChestProductPlacement placement in products)
         {
             index++;
             float chance = placement.GetChance();
             currentCount += chance;
             float diff = currentCount - randomIndex;
-            if (diff > 0)
+            if (diff > 0 || index == products.Count)
             {
                 mCurrentWinPrize = placement;
                 mCurrentWinPrizeIndex = index;

@@ -16,6 +16,13 @@ public class GooglePlayServicesManager : MonoBehaviour
         }
         Singleton<GooglePlayConnection>.Instance.Connect();
     }
+
+    private void OnDestroy()
+    {
+        // The connection and the save outlive this scene's manager: the next one subscribes anew.
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+        SavedData.Instance.OnCloudLoaded -= OnCloudGameLoaded;
+    }
     
     public void OnConnectButtonTrigered()
     {

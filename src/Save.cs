@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -52,6 +53,7 @@ public class Save
 
         // deserialize it to save object
         BinaryFormatter binary = new BinaryFormatter();
+        binary.Binder = new SaveBinder();
         int			version = (int)binary.Deserialize(stream);
 
         mStrings = (Dictionary<ObscuredString, ObscuredString>)binary.Deserialize(stream);
@@ -337,5 +339,47 @@ public class Save
     	}
 
     	return obscuredKey;
+    }
+
+    // Lets the formatter build only what a save is made of: the version, the six collections with
+    // their entries and comparer, the obscured values and DateTime. Any other type stops the load.
+    private sealed class SaveBinder : SerializationBinder
+    {
+        static readonly Type sComparer = EqualityComparer<ObscuredString>.Default.GetType().GetGenericTypeDefinition();
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (!IsSaveType(type))
+            {
+                throw new SerializationException("Save::Deserialize: " + typeName + " is not part of a save");
+            }
+            return type;
+        }
+
+        static bool IsSaveType(Type type)
+        {
+            if (type == null)
+            {
+                return false;
+            }
+            if (type.IsGenericType)
+            {
+                Type definition = type.GetGenericTypeDefinition();
+                if (definition != typeof(Dictionary<,>) && definition != typeof(KeyValuePair<,>) && definition != sComparer)
+                {
+                    return false;
+                }
+                foreach (Type argument in type.GetGenericArguments())
+                {
+                    if (!IsSaveType(argument))
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+            return type == typeof(int) || type == typeof(DateTime) || type.Namespace == typeof(ObscuredString).Namespace;
+        }
     }
 }

@@ -84,6 +84,9 @@ public class Upgrades : MonoBehaviour
             }
         }
         customizationItems.Clear();
+        // The selection belonged to the old rows; an item with no upgrades leaves none.
+        selectedUpgradeItem = null;
+        selectedUiUpgradeItem = null;
         if (!reference.HaveUpgrades())
             return;
         List<ICustomizationItems> upgradList = new List<ICustomizationItems>();
@@ -139,6 +142,7 @@ public class Upgrades : MonoBehaviour
     {
         selectedUpgradeItem = item.GetItem();
         selectedUiUpgradeItem = item;
+        RequiredLevelImage.sprite = null;
         itemDescription.text = selectedUpgradeItem.GetLocalizedDescription();
         if (installSound != null && UIAudioManager.s_InstanceExists)
         {
@@ -170,7 +174,8 @@ public class Upgrades : MonoBehaviour
         BuyRealButton.gameObject.SetActive(!isBought && type == ItemCostType.RealMoney);
         EquippedButton.gameObject.SetActive(isBought && !isDisplayRequiredLevel);
         RequiredLevelButton.gameObject.SetActive(isDisplayRequiredLevel);
-        // The rank icon is assigned only while empty; Purchase clears it to force a reload.
+        // The rank icon is assigned only while empty; a new selection or Purchase clears it to force
+        // a reload.
         if (RequiredLevelImage.sprite == null && isDisplayRequiredLevel)
         {
             RequiredLevelImage.sprite = ShopUtilities.GetPlayerLevelRankIcon(requiredLevel);
@@ -201,6 +206,10 @@ public class Upgrades : MonoBehaviour
     }
     public void OnTriggetInfo()
     {
+        if (selectedUpgradeItem == null)
+        {
+            return;
+        }
         MainMenuUiMessageBox.Instance.ShowItemPreview(selectedUpgradeItem);
     }
     public void OnTriggerBuy()

@@ -97,6 +97,11 @@ public class GooglePlayTests : World
         Assert.Equal(kept, SavedData.Instance.GetString("Tag"));
         Frames(1);
         Assert.Equal(scene, Engine.LoadedScene);
+        // Each live manager hears the next sign-in once; the one the reload destroyed no longer does.
+        string signIn = "ActionConnectionResultReceived: Connected";
+        int heard = Log.Split(signIn).Length;
+        Place().OnConnectButtonTrigered();
+        Assert.Equal(gps == null ? 1 : 2, Log.Split(signIn).Length - heard);
     }
 
     [Fact]

@@ -67,6 +67,13 @@ public class UpgradeTests : World
         Assert.Equal(1, SavedData.Instance.GetInt("Stat_BoughtItems"));
         Assert.Equal("EquippedButton", Shown());
         Assert.True(Get<Image>(rows[0], "Installed").gameObject.activeSelf);
+        // Tank7 has no upgrades: Tank1's selection goes with its rows, so Buy and Info act on nothing.
+        rows[3].OnTrigger();
+        mUpgrades.LoadUpgradeForItem(TankLibrary.Instance.GetTankById("Tank7"));
+        mUpgrades.OnTriggerBuy();
+        mUpgrades.OnTriggetInfo();
+        Assert.Equal(300, Balance(CurrencyType.SOFT));
+        Assert.False(Get<ItemPreview>(mBox, "mItemPreview").gameObject.activeSelf);
     }
 
     [Fact]

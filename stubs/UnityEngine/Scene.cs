@@ -250,6 +250,10 @@ namespace UnityEngine
                 {
                     Send(component, "OnDisable");
                 }
+                if (component is MonoBehaviour && ((MonoBehaviour)component).mAwoken)
+                {
+                    Send(component, "OnDestroy");
+                }
                 component.mDestroyed = true;
                 component.gameObject.mComponents.Remove(component);
             }
