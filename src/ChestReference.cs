@@ -98,9 +98,9 @@ public class ChestReference
         }
         else if (mSellType == ChestSellType.Bonus)
         {
-            // Bonus chests unlock at 3000 bonus points, the same threshold at which Chests stops
-            // adding bonus.
-            if (ChestBonus.Bonus() < 3000)
+            // Bonus chests unlock at ChestBonus.MAX_BONUS points, the same threshold at which Chests
+            // stops adding bonus.
+            if (ChestBonus.Bonus() < ChestBonus.MAX_BONUS)
             {
                 return false;
             }

@@ -96,8 +96,8 @@ public class Chests : MonoBehaviour
         else
         {
             int bonus = ChestBonus.Bonus();
-            // No points are added at or above 3000.
-            if (bonus >= 3000)
+            // No points are added at or above ChestBonus.MAX_BONUS.
+            if (bonus >= ChestBonus.MAX_BONUS)
             {
                 return;
             }
