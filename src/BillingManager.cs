@@ -38,14 +38,14 @@ public class BillingManager : MonoBehaviour
     
     private void Awake()
     {
-        if (BillingManager.Instance == null)
+        if (Instance == null)
         {
-            BillingManager.Instance = this;
-            UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
         }
         else
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
             return;
         }
     }
@@ -278,26 +278,26 @@ public class BillingManager : MonoBehaviour
     
     private string GenerateRandomPayload()
     {
-        string text = string.Empty;
-        int num = UnityEngine.Random.Range(10, 15);
-        for (int i = 0; i < num; i++)
+        string payload = string.Empty;
+        int length = UnityEngine.Random.Range(10, 15);
+        for (int i = 0; i < length; i++)
         {
-            int num2 = UnityEngine.Random.Range(0, 2);
-            if (num2 == 0)
+            int charKind = UnityEngine.Random.Range(0, 2);
+            if (charKind == 0)
             {
-                text += (char)((int)UnityEngine.Random.Range(65, 90));
+                payload += (char)UnityEngine.Random.Range(65, 90);
             }
-            else if (num2 == 1)
+            else if (charKind == 1)
             {
-                text += (char)((int)UnityEngine.Random.Range(97, 122));
+                payload += (char)UnityEngine.Random.Range(97, 122);
             }
             else
             {
-                text += (char)((int)UnityEngine.Random.Range(48, 57));
+                payload += (char)UnityEngine.Random.Range(48, 57);
             }
         }
-        mLatestPayload = text;
-        return text;
+        mLatestPayload = payload;
+        return payload;
     }    
     public string GetPriceCurrency(string productID)
     {
