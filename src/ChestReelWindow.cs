@@ -108,9 +108,8 @@ public class ChestReelWindow : MonoBehaviour
         Currency currency = CurrencyBehaviour.Instance.GetCurency(cost.Type);
         string currencyName = ScriptLocalization.Get(currency.ToString()).ToUpper();
         mSpinButtonText.text = ScriptLocalization.Get("ChestOpen") + " - " + StringUtils.GetFormatedInt(cost.Cost) + " <color=" + Utilities.ColorToHex(currency.Color) + ">" + currencyName + "</color>";
-        int spinCount = MULTISPIN_COUNT;
         // The label shows ten times the single price. Example: a cost of 200 reads as 2,000.
-        mSpinButtonX10Text.text = ScriptLocalization.Get("ChestOpen") + " <color=orange>X" + spinCount + "</color> - " + StringUtils.GetFormatedInt(cost.Cost * spinCount) + " <color=" + Utilities.ColorToHex(currency.Color) + ">" + currencyName + "</color>";
+        mSpinButtonX10Text.text = ScriptLocalization.Get("ChestOpen") + " <color=orange>X" + MULTISPIN_COUNT + "</color> - " + StringUtils.GetFormatedInt(cost.Cost * MULTISPIN_COUNT) + " <color=" + Utilities.ColorToHex(currency.Color) + ">" + currencyName + "</color>";
         mSpinButton.gameObject.SetActive(mCurrentChestReference.EnableRespin());
         mSpinButtonX10.gameObject.SetActive(mCurrentChestReference.EnableRespin());
     }
@@ -121,10 +120,10 @@ public class ChestReelWindow : MonoBehaviour
         {
             GameObject newElement = Instantiate(mChestItemReference.gameObject, mScrollView.transform);
             newElement.transform.SetParent(mScrollView, false);
-            ChestReelItem backGroud = newElement.GetComponent<ChestReelItem>();
-            backGroud.LoadItem(placement);
-            mReelItems.Add(backGroud);
-            backGroud.gameObject.SetActive(true);
+            ChestReelItem reelItem = newElement.GetComponent<ChestReelItem>();
+            reelItem.LoadItem(placement);
+            mReelItems.Add(reelItem);
+            reelItem.gameObject.SetActive(true);
         }
     }
 
@@ -150,8 +149,7 @@ public class ChestReelWindow : MonoBehaviour
         CurrencyCost cost = price.GetCosts()[0];
         Currency currency = currencyBehaviour.GetCurency(cost.Type);
         int totalCost = cost.Cost * count;
-        // The balance is cast to int before the comparison.
-        long amount = (int)currencyBehaviour.GetCurency(currency.Type).Value;
+        long amount = currencyBehaviour.GetCurency(currency.Type).Value;
         // if totalCost of current items in 0 means the price is zero or price by Ads, then for sure the Currency always will be zero
         if ((totalCost > 0 && totalCost <= amount) || currency.Type == CurrencyType.FREE)
         {
@@ -209,7 +207,7 @@ public class ChestReelWindow : MonoBehaviour
     /// </summary>
     private ChestProductPlacement SpoilItem()
     {
-        float randomIndex = UnityEngine.Random.Range(0.0f, 1.0f);
+        float draw = UnityEngine.Random.Range(0.0f, 1.0f);
         float currentCount = 0;
         int index = 0;
         List<ChestProductPlacement> products = mCurrentChestReference.GetProducts();
@@ -218,7 +216,7 @@ public class ChestReelWindow : MonoBehaviour
             index++;
             float chance = placement.GetChance();
             currentCount += chance;
-            float diff = currentCount - randomIndex;
+            float diff = currentCount - draw;
             if (diff > 0 || index == products.Count)
             {
                 mCurrentWinPrize = placement;
@@ -280,14 +278,14 @@ public class ChestReelWindow : MonoBehaviour
         {
             return;
         }
-        float mSpeed = mReelSpeed * Time.deltaTime;
+        float step = mReelSpeed * Time.deltaTime;
         // The reel may only stop after more than REEL_LAPS_MAX item steps have passed.
         if (mLaps > REEL_LAPS_MAX)
         {
             int productsCount = mCurrentChestReference.GetProducts().Count;
             // Reel offset that puts the winning item at the centre. Example: with 6 products and
             // index 2, the offset is 1500 - 1000 = 500.
-            float center = (productsCount) * mDeltaSize / 2 - (mCurrentWinPrizeIndex) * mDeltaSize;
+            float center = productsCount * mDeltaSize / 2 - mCurrentWinPrizeIndex * mDeltaSize;
             float dis = 10f;
             // The reel stops within ±mDeltaSize/10 (±50) of that offset, after a half-item shift.
             // The window is 100 wide, so a frame that moves further than that can skip it, and the
@@ -304,16 +302,16 @@ public class ChestReelWindow : MonoBehaviour
                 }
             }
         }
-        // The step is still applied on the stopping frame, because mSpeed was taken before the
-        // speed was cleared.
-        mScrollView.anchoredPosition += Vector2.right * mSpeed;
+        // The step is still applied on the stopping frame, because it was taken before the speed
+        // was cleared.
+        mScrollView.anchoredPosition += Vector2.right * step;
         if (mScrollView.anchoredPosition.x > mCurrentSize)
         {
             mScrollView.anchoredPosition = new Vector2(-mCurrentSize, 0);
         }
         // Each item width scrolled plays a tick and counts as one lap. mLastPosition is never
         // reset between spins.
-        mLastPosition += mSpeed;
+        mLastPosition += step;
         if (mLastPosition > mDeltaSize)
         {
             UIAudioManager.Instance.PlayButtonEffect(mSpinSound, 0.4F);

@@ -51,9 +51,9 @@ public class Chests : MonoBehaviour
         }
     }
 
-    static void SetInstance(Chests shop)
+    static void SetInstance(Chests chests)
     {
-        sInstance = shop;
+        sInstance = chests;
         sInstance.name = "Chests";
         DontDestroyOnLoad(sInstance.gameObject);
     }

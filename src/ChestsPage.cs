@@ -34,18 +34,18 @@ public class ChestsPage : MonoBehaviour
 
     public void LoadReel(ChestReference chest, bool multiSpin = false)
     {
-        ChestReelWindow ChestReelWindow = GetPage();
+        ChestReelWindow reelWindow = GetPage();
         // The reel must be loaded before activation and spinning, because both read the current
         // chest.
-        ChestReelWindow.LoadReel(chest);
-        ChestReelWindow.gameObject.SetActive(true);
+        reelWindow.LoadReel(chest);
+        reelWindow.gameObject.SetActive(true);
         if (multiSpin)
         {
-            ChestReelWindow.SpinCount();
+            reelWindow.SpinCount();
         }
         else
         {
-            ChestReelWindow.Spin();
+            reelWindow.Spin();
             // Only single spins play the chest's open sound.
             UIAudioManager.Instance.PlayButtonEffect(chest.GetOpenSound());
         }
