@@ -95,7 +95,6 @@ public class Upgrades : MonoBehaviour
         {
             upgradList.Add(upgrade.GetUpgradeDefinition());
         }
-        int i = 1;
         foreach (ICustomizationItems customizationItem in upgradList)
         {
             GameObject holderObject = Instantiate(referenceItem.gameObject, scrollRect.transform);
@@ -106,7 +105,6 @@ public class Upgrades : MonoBehaviour
             customizationItems.Add(itemUI);
             // Fades the row to full alpha without the delayed StartAppear.
             itemUI.SetTargetAlpha();
-            i++;
         }
         if (upgradList.Count > 0)
         {
@@ -127,10 +125,10 @@ public class Upgrades : MonoBehaviour
         for (int i = 0; i < customizationItems.Count; i++)
         {
             UiUpgradeItem item = customizationItems[i];
-            ICustomizationItems itemSR = item.GetItem();
-            CurrencyOfferSerialize serialize = itemSR.GetOffer();
+            ICustomizationItems upgradeItem = item.GetItem();
+            CurrencyOfferSerialize offer = upgradeItem.GetOffer();
             // Unbought rows are blocked unless they are sold for real money.
-            item.MarkBlocked(!IsBought(currentItem.GetId(), itemSR.GetId()) && serialize._costType != ItemCostType.RealMoney);
+            item.MarkBlocked(!IsBought(currentItem.GetId(), upgradeItem.GetId()) && offer._costType != ItemCostType.RealMoney);
         }
         for (int i = 0; i < customizationItems.Count; i++)
         {
@@ -160,11 +158,11 @@ public class Upgrades : MonoBehaviour
             upgradeItemIcon.sprite = newIcon;
         }
         bool isBought = IsBought(currentItem.GetId(), selectedUpgradeItem.GetId());
-        CurrencyOfferSerialize serialize = selectedUpgradeItem.GetOffer();
+        CurrencyOfferSerialize offer = selectedUpgradeItem.GetOffer();
         // Only the first cost is used; an offer with no costs throws here.
-        CurrencyCost cost = serialize.GetCosts()[0];
-        ItemCostType type = serialize._costType;
-        int requiredLevel = serialize.GetLevelMagnitude();
+        CurrencyCost cost = offer.GetCosts()[0];
+        ItemCostType type = offer._costType;
+        int requiredLevel = offer.GetLevelMagnitude();
         int playerLevel = ShopUtilities.GetPlayerLevel();
         bool isDisplayRequiredLevel = requiredLevel > 0 && playerLevel < requiredLevel && type == ItemCostType.EarnedMoney && !isBought;
         RequiredLevelText.text = requiredLevel.ToString();
@@ -200,8 +198,7 @@ public class Upgrades : MonoBehaviour
             // An increment of 3 gives "Buy X3 - <price>".
             incrementLabel = " <color=orange>X</color>" + increment;
         }
-        // A fractional cost is truncated toward zero for display.
-        BuyCostText.text = "<color=white>" + ScriptLocalization.Get("Buy") + "</color>" + incrementLabel + " - " + ShopUtilities.ToMoneyFormat((int)cost.Cost);
+        BuyCostText.text = "<color=white>" + ScriptLocalization.Get("Buy") + "</color>" + incrementLabel + " - " + ShopUtilities.ToMoneyFormat(cost.Cost);
         BuyCostText.color = currency.Color;
     }
     public void OnTriggetInfo()
@@ -253,15 +250,15 @@ public class Upgrades : MonoBehaviour
                         {
                             // The offer is reachable when the FromCurrency balance plus what the
                             // ToCurrency balance converts into covers the price.
-                            int countSecondCurrency = (CurrencyBehaviour.Instance.GetCurency(conversion.ToCurrency).Value);
-                            int countFirstCurrency = (CurrencyBehaviour.Instance.GetCurency(conversion.FromCurrency).Value);
-                            int countToConvert = (conversion.CountForConversion(countSecondCurrency));
+                            int countSecondCurrency = CurrencyBehaviour.Instance.GetCurency(conversion.ToCurrency).Value;
+                            int countFirstCurrency = CurrencyBehaviour.Instance.GetCurency(conversion.FromCurrency).Value;
+                            int countToConvert = conversion.CountForConversion(countSecondCurrency);
                             int allCountFirstCurrency = countToConvert + countFirstCurrency;
                             if (allCountFirstCurrency >= priceByOffer.Cost)
                             {
                                 // Shortfall shown to the player: price 500 with a balance of 300
                                 // gives 200.
-                                int costToShow = (int)priceByOffer.Cost - countFirstCurrency;
+                                int costToShow = priceByOffer.Cost - countFirstCurrency;
                                 // At least one unit is always converted.
                                 int valueToConvert = Mathf.Clamp(conversion.NeedConvertForBuy(costToShow), 1, int.MaxValue);
                                 isSetExchange = true;
@@ -270,10 +267,8 @@ public class Upgrades : MonoBehaviour
                                     CurrencyBehaviour.Instance.MakeConverstion(conversion, valueToConvert);
                                     // The converted SOFT now covers the price: it is withdrawn as on the direct path.
                                     ShopUtilities.WithdrawMoneyAsOffer(priceByOffer);
-                                    // This local shadows the field: this.currentItem is the item
-                                    // being upgraded, the local is the chosen upgrade.
-                                    ICustomizationItems currentItem = item.GetItem();
-                                    UnlockItem(this.currentItem.GetId(), currentItem.GetId(), currentItem.GetBuyIncrementValue());
+                                    ICustomizationItems upgradeItem = item.GetItem();
+                                    UnlockItem(currentItem.GetId(), upgradeItem.GetId(), upgradeItem.GetBuyIncrementValue());
                                     // No install sound, since UnlockItem already played the buy
                                     // sound.
                                     Install(false);
@@ -292,8 +287,8 @@ public class Upgrades : MonoBehaviour
             {
                 // Money is withdrawn before the unlock is written.
                 ShopUtilities.WithdrawMoneyAsOffer(priceByOffer);
-                ICustomizationItems currentItem = item.GetItem();
-                UnlockItem(this.currentItem.GetId(), currentItem.GetId(), currentItem.GetBuyIncrementValue());
+                ICustomizationItems upgradeItem = item.GetItem();
+                UnlockItem(currentItem.GetId(), upgradeItem.GetId(), upgradeItem.GetBuyIncrementValue());
                 Install(false);
             }
         }
