@@ -42,7 +42,7 @@ namespace Tanks.Data
 			ICustomizationItems items = null;
 			for (int i = 0; i < m_TankColors.Length; i++)
 			{
-				ICustomizationItems itemI = (ICustomizationItems) m_TankColors[i];
+				ICustomizationItems itemI = m_TankColors[i];
 				if (itemI.GetId() == id)
 				{
 					items = itemI;
@@ -72,7 +72,7 @@ namespace Tanks.Data
 			int size = m_TankColors.Length;
 			for (int i = 0; i < size; i++)
 			{
-				tmpList.Add((ICustomizationItems)m_TankColors[i]);
+				tmpList.Add(m_TankColors[i]);
 			}
 
 			return tmpList;

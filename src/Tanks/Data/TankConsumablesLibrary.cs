@@ -190,7 +190,7 @@ namespace Tanks.Data
             ICustomizationItems items = null;
             for (int i = 0; i < consumbalesDefinitions.Length; i++)
             {
-                ICustomizationItems consumableI = (ICustomizationItems) consumbalesDefinitions[i];
+                ICustomizationItems consumableI = consumbalesDefinitions[i];
                 if (consumableI.GetId() == id)
                 {
                     items = consumableI;
@@ -207,13 +207,13 @@ namespace Tanks.Data
             int size = consumbalesDefinitions.Length;
             for (var i = 0; i < size; i++)
             {
-                tmpConsumablesList.Add((ICustomizationItems)consumbalesDefinitions[i]);
+                tmpConsumablesList.Add(consumbalesDefinitions[i]);
             }
 
             return tmpConsumablesList;
         }
 
-        public List<ConsumableTypeDefinition> GetTanks()
+        public List<ConsumableTypeDefinition> GetConsumables()
         {
             List<ConsumableTypeDefinition> tmpConsumablesList = new List<ConsumableTypeDefinition>();
 

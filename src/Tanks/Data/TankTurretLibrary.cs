@@ -153,7 +153,7 @@ namespace Tanks.Data
 			ICustomizationItems items = null;
 			for (int i = 0; i < m_TankTurrets.Length; i++)
 			{
-				ICustomizationItems itemI = (ICustomizationItems) m_TankTurrets[i];
+				ICustomizationItems itemI = m_TankTurrets[i];
 				if (itemI.GetId() == id)
 				{
 					items = itemI;
@@ -191,7 +191,7 @@ namespace Tanks.Data
 			int size = m_TankTurrets.Length;
 			for (int i = 0; i < size; i++)
 			{
-				tmpList.Add((ICustomizationItems)m_TankTurrets[i]);
+				tmpList.Add(m_TankTurrets[i]);
 			}
 
 			if (sorted)

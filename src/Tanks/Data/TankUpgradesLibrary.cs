@@ -154,7 +154,7 @@ namespace Tanks.Data
 			ICustomizationItems items = null;
 			for (int i = 0; i < m_TankUpgrades.Length; i++)
 			{
-				ICustomizationItems itemI = (ICustomizationItems) m_TankUpgrades[i];
+				ICustomizationItems itemI = m_TankUpgrades[i];
 				if (itemI.GetId() == id)
 				{
 					items = itemI;
@@ -187,7 +187,7 @@ namespace Tanks.Data
 			int size = m_TankUpgrades.Length;
 			for (int i = 0; i < size; i++)
 			{
-				tmpList.Add((ICustomizationItems)m_TankUpgrades[i]);
+				tmpList.Add(m_TankUpgrades[i]);
 			}
 
 			return tmpList;
