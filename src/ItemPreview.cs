@@ -84,9 +84,8 @@ public class ItemPreview : MonoBehaviour {
 		if (holder == null)
 			return;
 
-		foreach ( var _field in holder.GetAllFields() )
+		foreach ( CharactiristicField field in holder.GetAllFields() )
 		{
-			CharactiristicField field = _field;
 			if (!field.GetShowUI() )
 				continue;
 
@@ -96,7 +95,7 @@ public class ItemPreview : MonoBehaviour {
 
 			tempSlider.transform.SetParent (mParametricSlidersScroll, false);
 
-			string fieldId = _field.GetId();
+			string fieldId = field.GetId();
 
 			string _descriptionValue = string.Empty;
 			float characteristicValue = field.GetValue();

@@ -30,7 +30,7 @@ using UnityEngine.UI;
         private int                     mLevelIndex;
 
 
-		private bool isSelectedChached = false;
+		private bool isSelectedCached = false;
 		/// <summary>
 		/// The tile number is one-based and the selector index zero-based, hence the minus one. The
 		/// animator bool is sent only when selection changes, not every frame.
@@ -39,13 +39,13 @@ using UnityEngine.UI;
 		{ 
 			get { 
 				bool _retVal = ( mLevelSelect.GetCurrentSelectedIndex () == mLevelIndex - 1 );
-				if (_retVal != isSelectedChached)
+				if (_retVal != isSelectedCached)
 				{
-					isSelectedChached = _retVal;
-					mAnimator.SetBool ("Selected", isSelectedChached);
+					isSelectedCached = _retVal;
+					mAnimator.SetBool ("Selected", isSelectedCached);
 				}
 
-				return isSelectedChached;
+				return isSelectedCached;
 			}
 		}
 
